@@ -67,6 +67,8 @@ public static class Scenes
         game.Camera1 = camera1;
         game.Camera2 = camera2;
         game.WindSpeed = 0.05f;
+        game.WindSpeedMin = 0.1f;
+        game.WindSpeedMax = 0.5f;
         game.peoples = Blanks("people", 15, false);
         game.spinners = Blanks("spinner", 8, false);
         game.BowAnimM = game.spinners.Select(s => s.AddComponent<Animator>()).ToArray();

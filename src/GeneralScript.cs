@@ -89,6 +89,12 @@ public class GeneralScript : MonoBehaviour
 		// loss in Update.
 		GM = GameObject.Find("CanvasGame").GetComponent<GameManager>();
 		MissionStart();
+		// A level with wind draws its speed at the start; one without keeps the scene's WindSpeed.
+		if (WindHave)
+		{
+			WindSpeed = Random.Range(WindSpeedMin, WindSpeedMax);
+			WindSpeedForText = WindSpeed;
+		}
 		ShootTimer = 10;
 
     }
@@ -582,7 +588,7 @@ public class GeneralScript : MonoBehaviour
 				// The throw-limit loss is only checked when a hit resolves, after the win checks.
 				// For example, with a budget of 10 and 10 spinners thrown, the difference is 0 and
 				// the level is lost.
-				if (!isWin && ((countArrowToWin - countArrows) <= 0)) 
+				if (!NoLose && ((countArrowToWin - countArrows) <= 0)) 
 				{
 					FindObjectOfType<GameManager>().Lose();
 				}

@@ -187,6 +187,13 @@ namespace UnityEngine
         public static float deltaTime;
     }
 
+    public static class Random
+    {
+        static readonly System.Random random = new System.Random();
+
+        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)random.NextDouble() * (maxInclusive - minInclusive);
+    }
+
     public static class Debug
     {
         public static void Log(object message) => System.Console.WriteLine(message);
