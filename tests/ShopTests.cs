@@ -41,7 +41,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void Buy_PaysOnceAndShowsAdsInOrder()
+    public void Buy_PaysThePriceSavesAndShowsAdsInOrder()
     {
         var shop = Open(("YourMoney", 1000));
 
