@@ -60,8 +60,8 @@ void Do(string line)
 void Play()
 {
     Scenes.Run();
-    var shown = GameObject.FindObjectsOfType<GameObject>();
-    foreach (var go in shown)
+    var others = new System.Collections.Generic.List<string>();
+    foreach (var go in GameObject.FindObjectsOfType<GameObject>())
     {
         if (go.GetComponent<Text>() is Text text)
         {
@@ -75,6 +75,10 @@ void Play()
         {
             Console.WriteLine($"  {go.name}: interactable {button.interactable}");
         }
+        else
+        {
+            others.Add(go.name);
+        }
     }
-    Console.WriteLine("  shown: " + string.Join(", ", shown.Where(g => !g.GetComponent<Text>() && !g.GetComponent<Image>() && !g.GetComponent<Button>()).Select(g => g.name)));
+    Console.WriteLine("  shown: " + string.Join(", ", others));
 }
