@@ -249,7 +249,10 @@ public void BowsContienerOn()
                 }
             }
         }
-        idBow = selectedBow;
+        if (boughtBows[selectedBow])
+        {
+            idBow = selectedBow;
+        }
         Save();
     }
     
