@@ -608,8 +608,8 @@ public class GeneralScript : MonoBehaviour
 
 		// The sky turns WindSpeed × 100 degrees per second. For example, WindSpeed 0.05 turns it 5
 		// degrees per second.
-		susla = susla + Time.deltaTime * (WindSpeed * 100);
-		SkyThis.SetFloat ("_Rotation", (susla));
+		skyRotation = skyRotation + Time.deltaTime * (WindSpeed * 100);
+		SkyThis.SetFloat ("_Rotation", skyRotation);
 
 		if (ArrowTurn == true) 
 		{			
@@ -643,7 +643,7 @@ public class GeneralScript : MonoBehaviour
     public GameObject particle;
 
     public bool isRotate;
-    float susla;
+    float skyRotation;
     public int Money;
 
     public bool isWin;
