@@ -118,8 +118,8 @@ public class GeneralScript : MonoBehaviour
         // "selectedBow" indexes both spinners and BowAnimM, so each array needs an entry for every
         // shop slot. It reads 0 when nothing has been saved.
         count = PlayerPrefs.GetInt("selectedBow");
-        foreach (var _b in bows) {
-            _b.SetActive(false);
+        foreach (var bow in bows) {
+            bow.SetActive(false);
         }
         hand.SetActive(true);
         bows[0].SetActive(true);

@@ -114,8 +114,8 @@ public class Shop : MonoBehaviour {
 
         LoadPP(selectedBow);
 
-        foreach (var _b in bows) {
-            _b.SetActive(false);
+        foreach (var bow in bows) {
+            bow.SetActive(false);
         }
         bows[selectedBow].SetActive(true);
 
@@ -203,8 +203,8 @@ public void BowsContienerOn()
         {
             selectedBow = 0;
         }
-        foreach (var _b in bows) {
-            _b.SetActive(false);
+        foreach (var bow in bows) {
+            bow.SetActive(false);
         }
         bows[selectedBow].SetActive(true);
 
